@@ -36,6 +36,7 @@ namespace SelneVel
         private ToolStrip _mainToolStrip;
         private Panel _advertisingPanel;
         private ToolStripButton _btnExit;
+        private ToolStripButton _btnRutes;
         private PictureBox _pbLogo;
         private MenuStrip _toolStripMainMenu;
         private TextBox _lblDocExportErrLogCount;
@@ -189,12 +190,14 @@ namespace SelneVel
         /// <summary>
         /// Resolves dependencies by simple name, taken from the part of the full name before the
         /// first comma. The plug-in folder is tried first, then the start-up folder, then a normal
-        /// Load by simple name. A name without a comma makes IndexOf return -1 and Substring throw.
+        /// Load by simple name. A name without a comma, as that Load asks for, is left unresolved.
         /// </summary>
         private System.Reflection.Assembly OnCurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
             string text = string.Empty;
             System.Reflection.Assembly assembly = null;
+            if (args.Name.IndexOf(",") < 0)
+                return null;
             if (File.Exists(Application.StartupPath + InterFormCommunication.Singleton.PluginsSubFolderName + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll"))
                 text = Application.StartupPath + InterFormCommunication.Singleton.PluginsSubFolderName + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll";
             else if (File.Exists(Application.StartupPath + "\\" + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll"))
@@ -356,8 +359,8 @@ namespace SelneVel
         }
 
         /// <summary>
-        /// Ensures a "Datoteka" top menu exists, then appends a separator and the exit item to
-        /// every top item with that text.
+        /// Ensures a "Datoteka" top menu exists, then appends the print items, a separator and the
+        /// exit item to every top item with that text.
         /// </summary>
         private void LoadStaticPartOfMainMenu()
         {
@@ -381,6 +384,18 @@ namespace SelneVel
             {
                 if (item2.Text == LocHelper.GetString("label_2", "Datoteka"))
                 {
+                    ToolStripMenuItem toolStripMenuItem3 = new ToolStripMenuItem();
+                    toolStripMenuItem3.Text = LocHelper.GetString("label_3", "Natisni");
+                    toolStripMenuItem3.Click += OnMenuItemPrint_Click;
+                    item2.DropDownItems.Add(toolStripMenuItem3);
+                    ToolStripMenuItem toolStripMenuItem4 = new ToolStripMenuItem();
+                    toolStripMenuItem4.Text = LocHelper.GetString("label_4", "Predogled tiska");
+                    toolStripMenuItem4.Click += OnMenuItemPrintPreview_Click;
+                    item2.DropDownItems.Add(toolStripMenuItem4);
+                    ToolStripMenuItem toolStripMenuItem5 = new ToolStripMenuItem();
+                    toolStripMenuItem5.Text = LocHelper.GetString("label_5", "Priprava strani");
+                    toolStripMenuItem5.Click += OnMenuItemPageSetup_Click;
+                    item2.DropDownItems.Add(toolStripMenuItem5);
                     ToolStripSeparator value = new ToolStripSeparator();
                     item2.DropDownItems.Add(value);
                     ToolStripMenuItem toolStripMenuItem7 = new ToolStripMenuItem();
@@ -1253,6 +1268,7 @@ namespace SelneVel
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             _mainToolStrip = new ToolStrip();
             _btnExit = new ToolStripButton();
+            _btnRutes = new ToolStripButton();
             _advertisingPanel = new Panel();
             btnClearPrintQueue = new Button();
             _lblDocExportErrLogCount = new TextBox();
@@ -1269,7 +1285,7 @@ namespace SelneVel
             _mainToolStrip.Dock = DockStyle.Left;
             _mainToolStrip.GripStyle = ToolStripGripStyle.Hidden;
             _mainToolStrip.ImageScalingSize = new Size(0, 0);
-            _mainToolStrip.Items.AddRange(new ToolStripItem[] { _btnExit });
+            _mainToolStrip.Items.AddRange(new ToolStripItem[] { _btnExit, _btnRutes });
             _mainToolStrip.Location = new Point(0, 64);
             _mainToolStrip.Name = "_mainToolStrip";
             _mainToolStrip.Padding = new Padding(0);
@@ -1289,6 +1305,12 @@ namespace SelneVel
             _btnExit.Size = new Size(59, 59);
             _btnExit.Text = "Izhod iz programa";
             _btnExit.Click += OnBtnExit_Click;
+            // 
+            // _btnRutes
+            // 
+            _btnRutes.Name = "_btnRutes";
+            _btnRutes.Text = "Rute";
+            _btnRutes.Click += OnBtnRutes_Click;
             // 
             // _advertisingPanel
             // 

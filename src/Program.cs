@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using SelneVel.SubForms;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
-using LansarenPC.Common;
+using MobosPC.Common;
 
 namespace SelneVel
 {

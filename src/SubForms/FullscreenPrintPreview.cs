@@ -3,7 +3,7 @@ using System.Data;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using LansarenPC.Common;
+using MobosPC.Common;
 
 namespace SelneVel.SubForms
 {

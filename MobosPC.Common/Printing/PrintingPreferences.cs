@@ -1,0 +1,9 @@
+namespace MobosPC.Common.Printing
+{
+    /// <summary>
+    /// The printing preferences a form keeps between prints.
+    /// </summary>
+    public class PrintingPreferences
+    {
+    }
+}
