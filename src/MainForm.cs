@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
@@ -47,6 +48,10 @@ namespace SelneVel
             _locHelper = new LocalizationHelper(GetType().Assembly);
             AppDomain.CurrentDomain.AssemblyResolve += OnCurrentDomain_AssemblyResolve;
             InitializeComponent();
+            // F1 raises HelpRequested on the focused MDI client, which Mono does not pass on to
+            // the main window.
+            foreach (MdiClient mdiClient in Controls.OfType<MdiClient>())
+                mdiClient.HelpRequested += MainForm_HelpRequested;
             _mainToolStrip.Text = LocHelper.GetString("label_7", "Orodna vrstica");
             _btnExit.Text = LocHelper.GetString("label_8", "Izhod iz programa");
             Text = LocHelper.GetString("label_9", "MOBOS QUANEVEL d.o.o.");

@@ -4,7 +4,7 @@
 # App.config's DatabaseDSN names, and the PAJEK Config.xml. Databases that exist are kept.
 set -eu
 here=$(cd "$(dirname "$0")" && pwd)
-packages="mono-devel libmono-system-windows-forms4.0-cil libmono-system-data4.0-cil xvfb xauth unixodbc odbc-mariadb mariadb-server"
+packages="mono-devel libmono-system-windows-forms4.0-cil libmono-system-data4.0-cil xvfb xauth unixodbc odbc-mariadb mariadb-server cups printer-driver-cups-pdf xdotool"
 if ! dpkg -s $packages >/dev/null 2>&1; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y $packages

@@ -10,9 +10,9 @@ namespace SelneVel.Tests
         [Fact]
         public void MainWindowShowsToolbarAndFileMenu()
         {
-            ToolStrip toolbar = Ui.Get(() => Ui.Main.Controls.OfType<ToolStrip>().First(t => !(t is MenuStrip)));
+            ToolStrip toolbar = Ui.Get(() => Ui.Named<ToolStrip>("_mainToolStrip"));
             Assert.Contains(Ui.Get(() => toolbar.Items.Cast<ToolStripItem>().Select(i => i.Text).ToList()), t => t == "Izhod iz programa");
-            Assert.Equal(ToolStripManager.Renderer.GetType(), typeof(CustomRenderer));
+            Assert.IsType<CustomRenderer>(ToolStripManager.Renderer);
             var file = Ui.Get(() => Ui.MenuItem("Datoteka").DropDownItems.Cast<ToolStripItem>().ToList());
             Assert.IsType<ToolStripSeparator>(file[file.Count - 2]);
             Assert.Equal("IZHOD", file.Last().Text);
@@ -22,7 +22,17 @@ namespace SelneVel.Tests
         public void BrandingPluginSetsTitleAndLogo()
         {
             Assert.StartsWith("SelneVel - MOBOS QUANEVEL d.o.o.", Ui.Get(() => Ui.Main.Text));
-            Assert.Equal(367, Ui.Get(() => Ui.Find<PictureBox>(Ui.Main).Image.Width));
+            Assert.Equal(367, Ui.Get(() => Ui.Named<PictureBox>("_pbLogo").Image.Width));
+        }
+    
+
+        [Fact]
+        public void F1ShowsMainWindowHelp()
+        {
+            // A real key press on the X display, as a user's, with the main window focused.
+            Ui.Do(() => Ui.Main.Focus());
+            System.Diagnostics.Process.Start("xdotool", "search --name \"^" + Ui.Get(() => Ui.Main.Text) + "$\" windowfocus --sync mousemove --window %1 300 300 key F1").WaitForExit();
+            Assert.Equal(System.IO.File.ReadAllText("Help/MainForm.txt"), Ui.CloseMessageBox());
         }
     }
 }

@@ -76,10 +76,15 @@ namespace SelneVel.Tests
             }
         }
 
+        /// <summary>A control of the main window by its designer name.</summary>
+        public static T Named<T>(string name) where T : Control
+        {
+            return (T)Main.Controls.Find(name, true)[0];
+        }
+
         public static ToolStripMenuItem MenuItem(params string[] path)
         {
-            MenuStrip menu = Main.MainMenuStrip ?? Find<MenuStrip>(Main);
-            ToolStripItemCollection items = menu.Items;
+            ToolStripItemCollection items = Named<MenuStrip>("_toolStripMainMenu").Items;
             ToolStripMenuItem item = null;
             foreach (string text in path)
             {

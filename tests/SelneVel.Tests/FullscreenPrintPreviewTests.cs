@@ -1,0 +1,46 @@
+using System.Drawing.Printing;
+using System.Linq;
+using System.Windows.Forms;
+using SelneVel.SubForms;
+using Xunit;
+
+namespace SelneVel.Tests
+{
+    [Collection("program")]
+    public class FullscreenPrintPreviewTests
+    {
+        [Fact]
+        public void PreviewPagesThroughThreePageDocumentAt100Percent()
+        {
+            PrintDocument document = new PrintDocument();
+            int page = 0;
+            document.BeginPrint += (s, e) => page = 0;
+            document.PrintPage += (s, e) => e.HasMorePages = ++page < 3;
+            FullscreenPrintPreview preview = null;
+            Ui.Post(() =>
+            {
+                preview = new FullscreenPrintPreview { Document = document };
+                preview.ShowDialog();
+            });
+            ToolStrip bar = Ui.Wait(() => preview?.Controls.Find("_toolStripMain", true).OfType<ToolStrip>().FirstOrDefault());
+            ToolStripItem pageNum = bar.Items["_tbPageNum"];
+            Assert.Equal("1/3", Ui.Wait(() => pageNum.Text == "1/3" ? pageNum.Text : null));
+            Assert.Equal("100%", Ui.Get(() => bar.Items["_cmbZoom"].Text));
+            Assert.Equal(1.0, Ui.Get(() => preview.Controls.Find("_ppControl", true).OfType<PrintPreviewControl>().First().Zoom));
+            string Click(string button)
+            {
+                return Ui.Get(() =>
+                {
+                    bar.Items[button].PerformClick();
+                    return pageNum.Text;
+                });
+            }
+            Assert.Equal("2/3", Click("_btnPageNext"));
+            Assert.Equal("3/3", Click("_btnPageEnd"));
+            Assert.Equal("2/3", Click("_btnPageBack"));
+            Assert.Equal("1/3", Click("_btnPageStart"));
+            Ui.Do(() => bar.Items["_btnClose"].PerformClick());
+            Assert.False(Ui.Get(() => preview.Visible));
+        }
+    }
+}
