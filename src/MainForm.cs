@@ -141,7 +141,8 @@ namespace SelneVel
 
         /// <summary>
         /// Only one preview is kept. An existing one is closed and disposed before a new MDI child
-        /// is created for the given printing system. The toolbars are hidden while it is open.
+        /// is created for the given printing system; its closing no longer clears the field or shows
+        /// the toolbars. The toolbars are hidden while a preview is open.
         /// </summary>
         private void OnInterFormCommunication_RequestPrintPreview(PrintingSystem printSystem)
         {
@@ -151,6 +152,7 @@ namespace SelneVel
                     return;
                 if (_printPrevDialog != null)
                 {
+                    _printPrevDialog.FormClosed -= OnPrintPrevDialog_FormClosed;
                     _printPrevDialog.Close();
                     _printPrevDialog.Dispose();
                 }

@@ -30,6 +30,7 @@ namespace SelneVel.Tests
         public void F1ShowsMainWindowHelp()
         {
             // A real key press on the X display, as a user's, with the main window focused.
+            Ui.CloseChildren();
             Ui.Do(() => Ui.Main.Focus());
             System.Diagnostics.Process.Start("xdotool", "search --name \"^" + Ui.Get(() => Ui.Main.Text) + "$\" windowfocus --sync mousemove --window %1 300 300 key F1").WaitForExit();
             Assert.Equal(System.IO.File.ReadAllText("Help/MainForm.txt"), Ui.CloseMessageBox());

@@ -76,6 +76,15 @@ namespace SelneVel.Tests
             }
         }
 
+        public static void CloseChildren()
+        {
+            Do(() =>
+            {
+                foreach (Form child in Main.MdiChildren)
+                    child.Close();
+            });
+        }
+
         /// <summary>A control of the main window by its designer name.</summary>
         public static T Named<T>(string name) where T : Control
         {
