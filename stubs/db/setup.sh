@@ -26,7 +26,7 @@ mariadb -e "CREATE USER IF NOT EXISTS 'selnevel'@'localhost' IDENTIFIED BY 'seln
 printf '[SelneVel]\nDriver=MariaDB Unicode\nServer=localhost\nDatabase=mobos\n' | odbcinst -i -s -l -r >/dev/null
 mkdir -p /usr/share/PAJEK
 cp "$here/Config.xml" /usr/share/PAJEK/Config.xml
-lpstat -r >/dev/null 2>&1 || service cups start >/dev/null
+service cups status >/dev/null 2>&1 || service cups start >/dev/null
 if ! lpstat -d 2>/dev/null | grep -q PDF; then
     lpadmin -p PDF -v cups-pdf:/ -E -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
     lpadmin -d PDF
