@@ -19,7 +19,7 @@ namespace SelneVel.SubForms
             _lbLists = new CustomListBox();
             _lbLists.Dock = DockStyle.Fill;
             _lbLists.DrawMode = DrawMode.OwnerDrawFixed;
-            _lbLists.SelectionMode = SelectionMode.MultiExtended;
+            _lbLists.SelectionMode = SelectionMode.MultiSimple;
             _lbLists.groupType = 1;
             _lbLists.elementType = 2;
             _lbLists.Drop += OnLbLists_Drop;
