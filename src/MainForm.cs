@@ -141,8 +141,9 @@ namespace SelneVel
 
         /// <summary>
         /// Only one preview is kept. An existing one is closed and disposed before a new MDI child
-        /// is created for the given printing system; its closing no longer clears the field or shows
-        /// the toolbars. The toolbars are hidden while a preview is open.
+        /// is created for the given printing system; its FormClosed handler is detached first, so its
+        /// closing neither shows the toolbars nor clears the field. The toolbars are hidden while a
+        /// preview is open.
         /// </summary>
         private void OnInterFormCommunication_RequestPrintPreview(PrintingSystem printSystem)
         {

@@ -27,16 +27,13 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.LookAndFeel
 {
-    /// <summary>Stand-in: skins are not rendered, the chosen style is only kept.</summary>
+    /// <summary>Stand-in: skins are not rendered.</summary>
     public class UserLookAndFeel
     {
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
 
-        public string SkinName { get; private set; }
-
         public void SetSkinStyle(string skinName)
         {
-            SkinName = skinName;
         }
     }
 }
