@@ -24,7 +24,6 @@ namespace SelneVel.Tests
             Assert.StartsWith("SelneVel - MOBOS QUANEVEL d.o.o.", Ui.Get(() => Ui.Main.Text));
             Assert.Equal(367, Ui.Get(() => Ui.Named<PictureBox>("_pbLogo").Image.Width));
         }
-    
 
         [Fact]
         public void F1ShowsMainWindowHelp()
