@@ -51,7 +51,7 @@ namespace SelneVel.SubForms
         }
 
         /// <summary>
-        /// Writes every row's position in the list back as its SortOrder.
+        /// Writes every row's position in the list back as its SortOrder and repaints the list.
         /// </summary>
         private void OnLbLists_Drop(object sender, EventArgs e)
         {
@@ -76,6 +76,9 @@ namespace SelneVel.SubForms
             {
                 XtraMessageBox.Show("Napaka pri shranjevanju vrstnega reda: " + ex.Message);
             }
+            // Under Mono the rows are repainted while CustomListBox is still dragging; this paints
+            // them once more after the drop has finished.
+            _lbLists.Invalidate();
         }
     }
 }

@@ -34,7 +34,8 @@ namespace SelneVel.Tests
 
         /// <summary>
         /// Selects rows 1 and 2 (a, b), presses on row 1, moves the mouse through the points the
-        /// function gives and releases it at the last, each step a message of its own.
+        /// function gives and releases it at the last, each step a message of its own; the rows
+        /// must then be painted again.
         /// </summary>
         private static string Drag(ListBox list, System.Func<Point[]> moves)
         {
@@ -48,7 +49,14 @@ namespace SelneVel.Tests
             Point[] points = Ui.Get(moves);
             foreach (Point point in points)
                 Ui.Do(() => Mouse(list, "OnMouseMove", point));
-            Ui.Do(() => Mouse(list, "OnMouseUp", points.Last()));
+            int drawn = 0;
+            Ui.Do(() =>
+            {
+                Mouse(list, "OnMouseUp", points.Last());
+                list.DrawItem += (s, e) => drawn++;
+            });
+            // Every row is painted again once the drag has ended, not left in its dragging look.
+            Assert.True(Ui.Wait(() => drawn >= list.Items.Count));
             return (string)Db.Run(Db.Main, "SELECT GROUP_CONCAT(Name ORDER BY SortOrder) FROM Lists");
         }
 
