@@ -118,6 +118,9 @@ namespace SelneVel.SubForms
 		{
             try
             {
+                // Mono's preview leaves its own controller on the document, which would render
+                // preview pages again instead of printing, so a printing controller is set first.
+                _printDoc.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
                 // IsValid is false when no usable default printer is configured.
                 if (_printDoc.PrinterSettings.IsValid) _printDoc.Print();
                 else XtraMessageBox.Show("Privzetega tiskalnika ni mogoče najti. Prosimo, nastavite prevzeti tiskalnik v sistemu!");

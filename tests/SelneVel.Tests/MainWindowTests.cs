@@ -31,7 +31,10 @@ namespace SelneVel.Tests
             // A real key press on the X display, as a user's, with the main window focused.
             Ui.CloseChildren();
             Ui.Do(() => Ui.Main.Focus());
-            System.Diagnostics.Process.Start("xdotool", "search --name \"^" + Ui.Get(() => Ui.Main.Text) + "$\" windowfocus --sync mousemove --window %1 300 300 key F1").WaitForExit();
+            // xdotool's search does not match letters such as "č" that an opened plug-in form's
+            // title may have added, so the title is matched up to the first of them.
+            string title = new string(Ui.Get(() => Ui.Main.Text).TakeWhile(c => c < 128).ToArray());
+            System.Diagnostics.Process.Start("xdotool", "search --name \"^" + title + "\" windowfocus --sync mousemove --window %1 300 300 key F1").WaitForExit();
             Assert.Equal(System.IO.File.ReadAllText("Help/MainForm.txt"), Ui.CloseMessageBox());
         }
     }
