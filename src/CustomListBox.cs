@@ -81,6 +81,9 @@ namespace SelneVel {
             if (clickedIndex != -1 && clickedIndex != 65535) {
                 mouseDownElement = (ItemElement) this.Items[clickedIndex];
             }
+            else {
+                mouseDownElement = null; // a press below the rows starts no drag
+            }
 
             // The base handler runs after the pressed row is read but before the drag check, so it
             // may already have changed the ListBox selection. The drag test uses the copy in
@@ -119,10 +122,9 @@ namespace SelneVel {
 
             if (moving) {
                 int i = 0;
-                // Only a move of exactly one row upward since the last row change counts as -1.
-                // The position is then bumped so the block lands after the marked row rather than
-                // before it.
-                if (direction == -1) dropPosition++;
+                // After a move upward, by one row or by several skipped between move events, the
+                // position is bumped so the block lands after the marked row rather than before it.
+                if (direction < 0) dropPosition++;
 
                 // Rows go in at consecutive positions from dropPosition, so the dragged rows keep
                 // their selection order as one block.
@@ -273,6 +275,7 @@ namespace SelneVel {
             // iscrtavanje ostalih itema koji nisu direktno selektovani
             if (currIndex != -1 || mousePosition.Y < 0 || mousePosition.Y > this.PreferredHeight) {
                 if (mouseDown && moving) {
+                    gradientBrush.Dispose();
                     gradientBrush = new LinearGradientBrush(new Point(this.Width, 0), new Point(0, 0),
                                                             Color.White, Color.Blue);
                     rectangle = new Rectangle(new Point(-1, 1),

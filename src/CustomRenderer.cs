@@ -27,6 +27,7 @@ namespace SelneVel
                 // Item graphics are item-relative, so the fill starts at 0,0 and uses the item's
                 // size rather than its bounds location.
                 e.Graphics.FillRectangle(gradientBrush,0,0,e.Item.Width, e.Item.Height);
+                gradientBrush.Dispose();
             }
         }
         protected override void OnRenderItemText(ToolStripItemTextRenderEventArgs e) {

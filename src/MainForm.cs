@@ -867,6 +867,8 @@ namespace SelneVel
                                 }
                             }
                             PrintingUpdateTextBox("");
+                            odbcComm.Dispose();
+                            odbcConnection1.Close();
                         }
                         catch (Exception ex)
                         {
@@ -995,12 +997,12 @@ namespace SelneVel
             {
                 odbcComm.CommandText += " AND P.DelNote = P.Head";
             }
-            // The UNION adds one row per linked stock item whose product has AddParam1 = 'S', with
-            // zero amount, weight and value. The priced rows above exclude those same products, so
-            // each product appears in only one of the two parts. The third parameter binds this
-            // second Head placeholder.
+            // The UNION ALL adds one row per linked stock item whose product has AddParam1 = 'S',
+            // with zero amount, weight and value, and keeps identical positions as rows of their
+            // own. The priced rows above exclude those same products, so each product appears in
+            // only one of the two parts. The third parameter binds this second Head placeholder.
             odbcComm.CommandText +=
-             " UNION "
+             " UNION ALL "
             + " SELECT O.Name Object, S.ObjectSerial Sifra, 'ENM' as ENM, 0 Amount1, 0 Teza, 0 Znesek "
             + " FROM Documents_stock_link DSL "
             + " LEFT JOIN Stock S ON DSL.SIdd = S.SIdd "
@@ -1069,11 +1071,16 @@ namespace SelneVel
             PrintOutputController ctrl = ReportPrevzem.ReportClientDocument.PrintOutputController;
             // The print options object is created from a fixed COM class id rather than with new,
             // and its printer name comes from the BigPrinter setting.
-            var options = (PrintReportOptions)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("58B3EEDF-0009-4E3F-A50F-89C7B682CD78")));
-            options.PrinterName = Printer;
-            ctrl.PrintReport(options);
-
-            ReportPrevzem.Dispose();
+            try
+            {
+                var options = (PrintReportOptions)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("58B3EEDF-0009-4E3F-A50F-89C7B682CD78")));
+                options.PrinterName = Printer;
+                ctrl.PrintReport(options);
+            }
+            finally
+            {
+                ReportPrevzem.Dispose();
+            }
 
             //Update STATUS NA TISKANO
             odbcComm.Parameters.Clear();
@@ -1106,9 +1113,9 @@ namespace SelneVel
             odbcComm.CommandText = "SELECT Name FROM Subject WHERE Code = ?"; //Naziv Destination
             string subjName = odbcComm.ExecuteScalar().ToString();
 
-            // The source name lookup below is only prepared when the source stock code does not
-            // start with "REL" (compared case-insensitively); the report's previous location is
-            // always the fixed text "Pakiranje", whatever this lookup returns.
+            // The source name is looked up only when the source stock code does not start with
+            // "REL" (compared case-insensitively); for "REL" the report's previous location is the
+            // fixed text "Pakiranje".
             if (!(sourceStockCode.ToUpper().StartsWith("REL"))) //Ce je REL potem imamo pakiranje
             { 
                 odbcComm.Parameters.Clear();
@@ -1126,17 +1133,22 @@ namespace SelneVel
             voznjaStockPotrdilo.SetParameterValue("DocumentTitle", "Potrdilo o prenosu vožnje na lokacijo");
             voznjaStockPotrdilo.SetParameterValue("DriveCode", Head);
             voznjaStockPotrdilo.SetParameterValue("Opomba", AddParam3);
-            voznjaStockPotrdilo.SetParameterValue("PrevLocation", "Pakiranje");
+            voznjaStockPotrdilo.SetParameterValue("PrevLocation", sourceStockCode.ToUpper().StartsWith("REL") ? "Pakiranje" : subjName2);
             voznjaStockPotrdilo.SetParameterValue("NewLocation", subjName);
             voznjaStockPotrdilo.SetParameterValue("Trezorec1", Trezorec1);
             voznjaStockPotrdilo.SetParameterValue("Trezorec2", Trezorec2);
 
             PrintOutputController ctrl = voznjaStockPotrdilo.ReportClientDocument.PrintOutputController;
-            var options = (PrintReportOptions)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("58B3EEDF-0009-4E3F-A50F-89C7B682CD78")));
-            options.PrinterName = Printer;
-            ctrl.PrintReport(options);
-
-            voznjaStockPotrdilo.Dispose();
+            try
+            {
+                var options = (PrintReportOptions)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("58B3EEDF-0009-4E3F-A50F-89C7B682CD78")));
+                options.PrinterName = Printer;
+                ctrl.PrintReport(options);
+            }
+            finally
+            {
+                voznjaStockPotrdilo.Dispose();
+            }
 
             odbcComm.Parameters.Clear();
             // The row is marked as printed only after the report has gone to the printer. An

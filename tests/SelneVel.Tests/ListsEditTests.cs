@@ -34,8 +34,9 @@ namespace SelneVel.Tests
 
         /// <summary>
         /// Selects rows 1 and 2 (a, b), presses on row 1, moves the mouse through the points the
-        /// function gives and releases it at the last, each step a message of its own; the rows
-        /// must then be painted again.
+        /// function gives and releases it at the last, each step a message of its own after which
+        /// the list is painted, as a window is while the mouse is held; the rows must then be
+        /// painted again.
         /// </summary>
         private static string Drag(ListBox list, System.Func<Point[]> moves)
         {
@@ -48,7 +49,11 @@ namespace SelneVel.Tests
             Ui.Do(() => Mouse(list, "OnMouseDown", Row(list, 1)));
             Point[] points = Ui.Get(moves);
             foreach (Point point in points)
-                Ui.Do(() => Mouse(list, "OnMouseMove", point));
+                Ui.Do(() =>
+                {
+                    Mouse(list, "OnMouseMove", point);
+                    list.Refresh();
+                });
             int drawn = 0;
             Ui.Do(() =>
             {
@@ -77,6 +82,24 @@ namespace SelneVel.Tests
             ListBox list = OpenEditor();
             Assert.Equal("G1,c,G2,d,a,b", Drag(list, () => new[] { Row(list, 2), new Point(5, list.PreferredHeight + 20) }));
             Assert.Equal("c,G2,G1,d,a,b", Drag(list, () => new[] { Row(list, 2), Row(list, 0), new Point(5, -10) }));
+        }
+
+        [Fact]
+        public void PressBelowTheRowsMovesNothingAndRowsSkippedUpwardCountLikeOne()
+        {
+            ListBox list = OpenEditor();
+            Ui.Do(() =>
+            {
+                Mouse(list, "OnMouseDown", Row(list, 1));
+                list.SetSelected(1, true);
+                Mouse(list, "OnMouseUp", Row(list, 1));
+                Point below = new Point(5, list.PreferredHeight + 20);
+                Mouse(list, "OnMouseDown", below);
+                Mouse(list, "OnMouseUp", below);
+            });
+            Assert.Equal(new[] { "G1", "a", "b", "c", "G2", "d" }, Ui.Get(() => list.Items.Cast<object>().Select(i => i.ToString()).ToArray()));
+            // From d straight up to c lands where a row-by-row drag (d, G2, c) does: after c.
+            Assert.Equal("G1,c,a,b,G2,d", Drag(list, () => new[] { Row(list, 3), Row(list, 1) }));
         }
     }
 }

@@ -93,6 +93,15 @@ namespace SelneVel.Tests
         }
 
         [Fact]
+        public void PassesWithNothingQueuedLeaveNoPajekConnectionOpen()
+        {
+            Queue();
+            DateTime end = DateTime.Now.AddSeconds(10);
+            RunWorker(() => DateTime.Now > end);
+            Assert.InRange(Convert.ToInt32(Db.Run(Db.Main, "SELECT COUNT(*) FROM information_schema.PROCESSLIST WHERE DB = 'pajek'")), 0, 1);
+        }
+
+        [Fact]
         public void MissingBigPrinterIsReportedAndNothingPrints()
         {
             Queue("1;A12;10001;true", 50);
