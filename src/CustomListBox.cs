@@ -182,6 +182,14 @@ namespace SelneVel {
                     this.Refresh();
                 }
 
+                // Above the rows, the position is set to -1 once in the same way, so the rows go
+                // to the top even when the list is not painted again while the cursor is there.
+                if (mousePosition.Y < 0 && !lockRefresh) {
+                    dropPosition = -1;
+                    lockRefresh = true;
+                    this.Refresh();
+                }
+
                 // Work is done only when the cursor enters a different row, so plain moves within
                 // one row cause no repaint.
                 if (currIndex != -1 && currIndex != 65535 &&

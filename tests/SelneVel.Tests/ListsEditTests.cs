@@ -34,9 +34,8 @@ namespace SelneVel.Tests
 
         /// <summary>
         /// Selects rows 1 and 2 (a, b), presses on row 1, moves the mouse through the points the
-        /// function gives and releases it at the last, each step a message of its own after which
-        /// the list is painted, as a window is while the mouse is held; the rows must then be
-        /// painted again.
+        /// function gives and releases it at the last, each step a message of its own; the rows
+        /// must then be painted again.
         /// </summary>
         private static string Drag(ListBox list, System.Func<Point[]> moves)
         {
@@ -49,11 +48,7 @@ namespace SelneVel.Tests
             Ui.Do(() => Mouse(list, "OnMouseDown", Row(list, 1)));
             Point[] points = Ui.Get(moves);
             foreach (Point point in points)
-                Ui.Do(() =>
-                {
-                    Mouse(list, "OnMouseMove", point);
-                    list.Refresh();
-                });
+                Ui.Do(() => Mouse(list, "OnMouseMove", point));
             int drawn = 0;
             Ui.Do(() =>
             {
