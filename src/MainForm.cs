@@ -117,15 +117,15 @@ namespace SelneVel
                         odbcCommand.CommandText = " SELECT COUNT(*) FROM Head WHERE Status = ? ";
                         odbcCommand.Parameters.Clear();
                         odbcCommand.Parameters.AddWithValue("@Status", 8);
-                        object obj = odbcCommand.ExecuteScalar();
-                        if (obj != null && obj != DBNull.Value)
+                        object count = odbcCommand.ExecuteScalar();
+                        if (count != null && count != DBNull.Value)
                         {
-                            if (Convert.ToInt32(obj) <= 0)
+                            if (Convert.ToInt32(count) <= 0)
                             {
                                 _lblDocExportErrLogCount.Text = "";
                                 return;
                             }
-                            _lblDocExportErrLogCount.Text = obj.ToString();
+                            _lblDocExportErrLogCount.Text = count.ToString();
                             return;
                         }
                         _lblDocExportErrLogCount.Text = "";
@@ -202,16 +202,16 @@ namespace SelneVel
         /// </summary>
         private System.Reflection.Assembly OnCurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
-            string text = string.Empty;
+            string assemblyPath = string.Empty;
             System.Reflection.Assembly assembly = null;
             if (args.Name.IndexOf(",") < 0)
                 return null;
             if (File.Exists(Application.StartupPath + InterFormCommunication.Singleton.PluginsSubFolderName + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll"))
-                text = Application.StartupPath + InterFormCommunication.Singleton.PluginsSubFolderName + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll";
+                assemblyPath = Application.StartupPath + InterFormCommunication.Singleton.PluginsSubFolderName + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll";
             else if (File.Exists(Application.StartupPath + "\\" + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll"))
-                text = Application.StartupPath + "\\" + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll";
-            if (text.Length > 0)
-                assembly = System.Reflection.Assembly.LoadFrom(text);
+                assemblyPath = Application.StartupPath + "\\" + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll";
+            if (assemblyPath.Length > 0)
+                assembly = System.Reflection.Assembly.LoadFrom(assemblyPath);
             else
                 assembly = System.Reflection.Assembly.Load(args.Name.Substring(0, args.Name.IndexOf(",")));
             return assembly;
@@ -372,44 +372,44 @@ namespace SelneVel
         /// </summary>
         private void LoadStaticPartOfMainMenu()
         {
-            ToolStripMenuItem toolStripMenuItem = null;
+            ToolStripMenuItem fileMenuItem = null;
             foreach (ToolStripMenuItem item in _toolStripMainMenu.Items)
             {
                 if (item.Text == LocHelper.GetString("label_2", "Datoteka"))
                 {
-                    toolStripMenuItem = item;
+                    fileMenuItem = item;
                     break;
                 }
             }
-            if (toolStripMenuItem == null)
+            if (fileMenuItem == null)
             {
-                ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem();
-                toolStripMenuItem2.Text = LocHelper.GetString("label_2", "Datoteka");
-                _toolStripMainMenu.Items.Add(toolStripMenuItem2);
+                ToolStripMenuItem newFileMenuItem = new ToolStripMenuItem();
+                newFileMenuItem.Text = LocHelper.GetString("label_2", "Datoteka");
+                _toolStripMainMenu.Items.Add(newFileMenuItem);
             }
-            toolStripMenuItem = null;
-            foreach (ToolStripMenuItem item2 in _toolStripMainMenu.Items)
+            fileMenuItem = null;
+            foreach (ToolStripMenuItem fileItem in _toolStripMainMenu.Items)
             {
-                if (item2.Text == LocHelper.GetString("label_2", "Datoteka"))
+                if (fileItem.Text == LocHelper.GetString("label_2", "Datoteka"))
                 {
-                    ToolStripMenuItem toolStripMenuItem3 = new ToolStripMenuItem();
-                    toolStripMenuItem3.Text = LocHelper.GetString("label_3", "Natisni");
-                    toolStripMenuItem3.Click += OnMenuItemPrint_Click;
-                    item2.DropDownItems.Add(toolStripMenuItem3);
-                    ToolStripMenuItem toolStripMenuItem4 = new ToolStripMenuItem();
-                    toolStripMenuItem4.Text = LocHelper.GetString("label_4", "Predogled tiska");
-                    toolStripMenuItem4.Click += OnMenuItemPrintPreview_Click;
-                    item2.DropDownItems.Add(toolStripMenuItem4);
-                    ToolStripMenuItem toolStripMenuItem5 = new ToolStripMenuItem();
-                    toolStripMenuItem5.Text = LocHelper.GetString("label_5", "Priprava strani");
-                    toolStripMenuItem5.Click += OnMenuItemPageSetup_Click;
-                    item2.DropDownItems.Add(toolStripMenuItem5);
-                    ToolStripSeparator value = new ToolStripSeparator();
-                    item2.DropDownItems.Add(value);
-                    ToolStripMenuItem toolStripMenuItem7 = new ToolStripMenuItem();
-                    toolStripMenuItem7.Text = LocHelper.GetString("label_6", "IZHOD");
-                    toolStripMenuItem7.Click += OnMenuItemExit_Click;
-                    item2.DropDownItems.Add(toolStripMenuItem7);
+                    ToolStripMenuItem printMenuItem = new ToolStripMenuItem();
+                    printMenuItem.Text = LocHelper.GetString("label_3", "Natisni");
+                    printMenuItem.Click += OnMenuItemPrint_Click;
+                    fileItem.DropDownItems.Add(printMenuItem);
+                    ToolStripMenuItem printPreviewMenuItem = new ToolStripMenuItem();
+                    printPreviewMenuItem.Text = LocHelper.GetString("label_4", "Predogled tiska");
+                    printPreviewMenuItem.Click += OnMenuItemPrintPreview_Click;
+                    fileItem.DropDownItems.Add(printPreviewMenuItem);
+                    ToolStripMenuItem pageSetupMenuItem = new ToolStripMenuItem();
+                    pageSetupMenuItem.Text = LocHelper.GetString("label_5", "Priprava strani");
+                    pageSetupMenuItem.Click += OnMenuItemPageSetup_Click;
+                    fileItem.DropDownItems.Add(pageSetupMenuItem);
+                    ToolStripSeparator separator = new ToolStripSeparator();
+                    fileItem.DropDownItems.Add(separator);
+                    ToolStripMenuItem exitMenuItem = new ToolStripMenuItem();
+                    exitMenuItem.Text = LocHelper.GetString("label_6", "IZHOD");
+                    exitMenuItem.Click += OnMenuItemExit_Click;
+                    fileItem.DropDownItems.Add(exitMenuItem);
                 }
             }
         }
@@ -468,38 +468,38 @@ namespace SelneVel
         /// </summary>
         private void LoadSubFormAssembly(string strFileName)
         {
-            Type type = null;
+            Type pluginType = null;
             System.Reflection.Assembly assembly = null;
-            int num = 0;
+            int pluginIndex = 0;
             try
             {
                 assembly = System.Reflection.Assembly.LoadFile(strFileName);
                 if (assembly != null)
                 {
                     Type[] types = assembly.GetTypes();
-                    foreach (Type type2 in types)
+                    foreach (Type candidateType in types)
                     {
-                        if (!type2.IsAbstract && type2.IsDefined(typeof(MobosPCFormPluginAttribute), inherit: true))
+                        if (!candidateType.IsAbstract && candidateType.IsDefined(typeof(MobosPCFormPluginAttribute), inherit: true))
                         {
-                            type = type2;
+                            pluginType = candidateType;
                             break;
                         }
                     }
                 }
-                if (type != null)
+                if (pluginType != null)
                 {
                     // The key is the current count, so plug-ins are keyed 0, 1, 2… in file order.
                     // Button indices and the menu mapping rely on this.
                     if (InterFormCommunication.Singleton.PluginsSubForms.Count > 0)
                     {
-                        num = InterFormCommunication.Singleton.PluginsSubForms.Count;
+                        pluginIndex = InterFormCommunication.Singleton.PluginsSubForms.Count;
                     }
                     // The marked type must have a public parameterless constructor and implement
                     // IMobosPCFormPlugin, otherwise the cast or creation throws and the file is
                     // skipped.
-                    InterFormCommunication.Singleton.PluginsSubForms.Add(num, (IMobosPCFormPlugin)Activator.CreateInstance(type));
-                    InterFormCommunication.Singleton.PluginsSubForms[num].MOBOSConnString = InterFormCommunication.Singleton.ConnectionString;
-                    _ = InterFormCommunication.Singleton.PluginsSubForms[num].FormMainMenuLocation;
+                    InterFormCommunication.Singleton.PluginsSubForms.Add(pluginIndex, (IMobosPCFormPlugin)Activator.CreateInstance(pluginType));
+                    InterFormCommunication.Singleton.PluginsSubForms[pluginIndex].MOBOSConnString = InterFormCommunication.Singleton.ConnectionString;
+                    _ = InterFormCommunication.Singleton.PluginsSubForms[pluginIndex].FormMainMenuLocation;
                 }
             }
             catch (Exception)
@@ -513,7 +513,7 @@ namespace SelneVel
         /// </summary>
         private void LoadBrandingAssembly(string strFileName)
         {
-            Type type = null;
+            Type pluginType = null;
             System.Reflection.Assembly assembly = null;
             try
             {
@@ -521,18 +521,18 @@ namespace SelneVel
                 if (assembly != null)
                 {
                     Type[] types = assembly.GetTypes();
-                    foreach (Type type2 in types)
+                    foreach (Type candidateType in types)
                     {
-                        if (!type2.IsAbstract && type2.IsDefined(typeof(MobosPCBrandingPluginAttribute), inherit: true))
+                        if (!candidateType.IsAbstract && candidateType.IsDefined(typeof(MobosPCBrandingPluginAttribute), inherit: true))
                         {
-                            type = type2;
+                            pluginType = candidateType;
                             break;
                         }
                     }
                 }
-                if (type != null)
+                if (pluginType != null)
                 {
-                    _pluginBranding = (IMobosPCBrandingPlugin)Activator.CreateInstance(type);
+                    _pluginBranding = (IMobosPCBrandingPlugin)Activator.CreateInstance(pluginType);
                 }
             }
             catch (Exception)
@@ -546,7 +546,7 @@ namespace SelneVel
         /// </summary>
         private void LoadButtonsForSubForms()
         {
-            ToolStripMenuItem toolStripMenuItem = null;
+            ToolStripMenuItem topMenuItem = null;
             try
             {
                 if (InterFormCommunication.Singleton.PluginsSubForms.Count <= 0)
@@ -575,35 +575,35 @@ namespace SelneVel
                         {
                             if (item.Text == InterFormCommunication.Singleton.PluginsSubForms[i].FormMainMenuLocation[j])
                             {
-                                toolStripMenuItem = item;
+                                topMenuItem = item;
                                 break;
                             }
                         }
-                        if (toolStripMenuItem == null)
+                        if (topMenuItem == null)
                         {
-                            ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem();
-                            toolStripMenuItem2.Text = InterFormCommunication.Singleton.PluginsSubForms[i].FormMainMenuLocation[j];
-                            _toolStripMainMenu.Items.Add(toolStripMenuItem2);
-                            toolStripMenuItem = toolStripMenuItem2;
+                            ToolStripMenuItem newTopMenuItem = new ToolStripMenuItem();
+                            newTopMenuItem.Text = InterFormCommunication.Singleton.PluginsSubForms[i].FormMainMenuLocation[j];
+                            _toolStripMainMenu.Items.Add(newTopMenuItem);
+                            topMenuItem = newTopMenuItem;
                         }
-                        else if (toolStripMenuItem != null && toolStripMenuItem.Text != InterFormCommunication.Singleton.PluginsSubForms[i].FormMainMenuLocation[j])
+                        else if (topMenuItem != null && topMenuItem.Text != InterFormCommunication.Singleton.PluginsSubForms[i].FormMainMenuLocation[j])
                         {
-                            ToolStripMenuItem toolStripMenuItem3 = new ToolStripMenuItem();
-                            toolStripMenuItem3.Text = InterFormCommunication.Singleton.PluginsSubForms[i].FormMainMenuLocation[j];
+                            ToolStripMenuItem subMenuItem = new ToolStripMenuItem();
+                            subMenuItem.Text = InterFormCommunication.Singleton.PluginsSubForms[i].FormMainMenuLocation[j];
                             if (j == InterFormCommunication.Singleton.PluginsSubForms[i].FormMainMenuLocation.Count - 1)
                             {
                                 // The mapping is keyed by menu text. Two plug-ins whose last menu
                                 // entry has the same text make Add throw, which the catch reports,
                                 // and the remaining buttons are not created.
-                                InterFormCommunication.Singleton.PluginsSubFormsMainMenuMapping.Add(toolStripMenuItem3.Text, i);
-                                toolStripMenuItem3.Click += OnToolStripMenuItem_Click;
+                                InterFormCommunication.Singleton.PluginsSubFormsMainMenuMapping.Add(subMenuItem.Text, i);
+                                subMenuItem.Click += OnToolStripMenuItem_Click;
                             }
-                            toolStripMenuItem.DropDownItems.Add(toolStripMenuItem3);
+                            topMenuItem.DropDownItems.Add(subMenuItem);
                         }
                     }
                     // Reset so that the next plug-in's first path entry searches the top level
                     // again.
-                    toolStripMenuItem = null;
+                    topMenuItem = null;
                     _mainToolStrip.Items.Add(InterFormCommunication.Singleton.PluginsSubFormsButtons[i]);
                 }
             }
