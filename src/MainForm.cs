@@ -59,7 +59,6 @@ namespace SelneVel
             _mainToolStrip.BackColor = InterFormCommunication.Singleton.StandardBackGroundColor;
             _advertisingPanel.BackColor = InterFormCommunication.Singleton.StandardBackGroundColor;
             _lblDocExportErrLogCount.BackColor = InterFormCommunication.Singleton.StandardBackGroundColor;
-            MainProgramSettings defaultInstance = MobosPC.Common.MainProgramSettings.defaultInstance;
             // Plug-ins must be loaded before the buttons and menus are built from them, and the
             // branding plug-in before its logo and title are read below.
             LoadFormsFromPlugins(Application.StartupPath + InterFormCommunication.Singleton.PluginsSubFolderName);
@@ -277,13 +276,13 @@ namespace SelneVel
                 }
                 if (found)
                 {
-                    foreach (Control child in base.MdiChildren)
+                    foreach (Form child in base.MdiChildren)
                     {
                         if (child.GetType().FullName == InterFormCommunication.Singleton.PluginsSubForms[index].FormTypeFullName)
                         {
                             child.Visible = true;
                             child.BringToFront();
-                            ((Form)child).Activate();
+                            child.Activate();
                             Text = _originalTitle + " - " + InterFormCommunication.Singleton.PluginsSubForms[index].FormTitle;
                             InterFormCommunication.Singleton.PluginsSubForms[index].RefreshFormData();
                             isOpened = true;
@@ -318,7 +317,7 @@ namespace SelneVel
             catch (Exception ex)
             {
                 Cursor = Cursors.Default;
-                XtraMessageBox.Show(string.Format(LocHelper.GetString("message_3", "Ob poizkusu uporabe vtiča {0} je prišlo do kritične napake. Vtič ne deluje. Napaka:"), InterFormCommunication.Singleton.PluginsSubForms[index].FormTypeFullName.ToString()) + Environment.NewLine + ex.Message, LocHelper.GetString("label_1", "Napaka"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                XtraMessageBox.Show(string.Format(LocHelper.GetString("message_3", "Ob poizkusu uporabe vtiča {0} je prišlo do kritične napake. Vtič ne deluje. Napaka:"), InterFormCommunication.Singleton.PluginsSubForms[index].FormTypeFullName) + Environment.NewLine + ex.Message, LocHelper.GetString("label_1", "Napaka"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -331,8 +330,7 @@ namespace SelneVel
                     string[] files = Directory.GetFiles(strDirectory, "*.dll", SearchOption.TopDirectoryOnly);
                     if (files != null && files.Length != 0)
                     {
-                        string[] array = files;
-                        foreach (string strFileName in array)
+                        foreach (string strFileName in files)
                         {
                             LoadSubFormAssembly(strFileName);
                         }
@@ -353,8 +351,7 @@ namespace SelneVel
                     string[] files = Directory.GetFiles(strDirectory, "*.dll", SearchOption.TopDirectoryOnly);
                     if (files != null && files.Length != 0)
                     {
-                        string[] array = files;
-                        foreach (string strFileName in array)
+                        foreach (string strFileName in files)
                         {
                             LoadBrandingAssembly(strFileName);
                         }
@@ -499,7 +496,6 @@ namespace SelneVel
                     // skipped.
                     InterFormCommunication.Singleton.PluginsSubForms.Add(pluginIndex, (IMobosPCFormPlugin)Activator.CreateInstance(pluginType));
                     InterFormCommunication.Singleton.PluginsSubForms[pluginIndex].MOBOSConnString = InterFormCommunication.Singleton.ConnectionString;
-                    _ = InterFormCommunication.Singleton.PluginsSubForms[pluginIndex].FormMainMenuLocation;
                 }
             }
             catch (Exception)
@@ -742,7 +738,6 @@ namespace SelneVel
                     string configurationFile = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PAJEK\Config.xml";
 
                     DataSet dsSettings = new DataSet();
-                    DataTable dtSettings = new DataTable("ProgramSettings");
                     bool settingsInXMLExists = false;
 
                     //Preberemo nastavitve (če je datoteka sploh prenešena)
@@ -1204,7 +1199,6 @@ namespace SelneVel
             {
                 string configurationFile = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PAJEK\Config.xml";
                 DataSet dsSettings = new DataSet();
-                DataTable dtSettings = new DataTable("ProgramSettings");
                 bool settingsInXMLExists = false;
                 dsSettings.ReadXml(configurationFile);
                 string DatabasePajekConnectionString = "";
