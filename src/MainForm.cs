@@ -738,7 +738,7 @@ namespace SelneVel
                     string configurationFile = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PAJEK\Config.xml";
 
                     DataSet dsSettings = new DataSet();
-                    bool settingsInXMLExists = false;
+                    bool settingsInXMLMissing = false;
 
                     //Preberemo nastavitve (če je datoteka sploh prenešena)
                     dsSettings.ReadXml(configurationFile);
@@ -769,13 +769,13 @@ namespace SelneVel
                         }
                         catch (Exception)
                         {
-                            settingsInXMLExists = true;
+                            settingsInXMLMissing = true;
                             PrintingUpdateTextBox("Napaka v nastavitvah! Manjka nastavitev BigPrinter oz. DatabasePajekConnectionString");
                         }
 
                     }
                     //=============================================================================================
-                    if (PRINTDevicesReports && !settingsInXMLExists) //Ali se tiskajo poročila dlančnika?
+                    if (PRINTDevicesReports && !settingsInXMLMissing) //Ali se tiskajo poročila dlančnika?
                     {
                         OdbcConnection odbcConnection1 = new OdbcConnection(DatabasePajekConnectionString);
                         PrintingUpdateTextBox("");
@@ -917,8 +917,8 @@ namespace SelneVel
             string DocTitle = odbcComm.ExecuteScalar().ToString();
 
             //Pridobimo uporabnike in nastavimo vrednosti v dokumentu
-            string TrezorecArray1 = "";
-            string TrezorecArray2 = "";
+            string Trezorec1 = "";
+            string Trezorec2 = "";
             odbcComm.Parameters.Clear();
             odbcComm.Parameters.AddWithValue("1", Head);
             odbcComm.Parameters.AddWithValue("2", Firm);
@@ -940,8 +940,8 @@ namespace SelneVel
                 Source = dataReader1["Source"].ToString();
                 Destination = dataReader1["Destination"].ToString();
                 Note = dataReader1["Opomba"].ToString();
-                TrezorecArray1 = dataReader1["User1"].ToString();
-                TrezorecArray2 = dataReader1["User2"].ToString();
+                Trezorec1 = dataReader1["User1"].ToString();
+                Trezorec2 = dataReader1["User2"].ToString();
         }
             dataReader1.Close();
 
@@ -1054,8 +1054,8 @@ namespace SelneVel
             {
                 ReportPrevzem.SetParameterValue("Sestevek", sumPoniki.ToString());
             }
-            ReportPrevzem.SetParameterValue("Trezorec1", TrezorecArray1);
-            ReportPrevzem.SetParameterValue("Trezorec2", TrezorecArray2);
+            ReportPrevzem.SetParameterValue("Trezorec1", Trezorec1);
+            ReportPrevzem.SetParameterValue("Trezorec2", Trezorec2);
             // For document type 10001 only, the caption of the report's "Opomba" text object is
             // replaced with "Plomba:".
             if (DocType == 10001) //10001)VELEPRODAJA 10005)SCRAP
@@ -1199,7 +1199,7 @@ namespace SelneVel
             {
                 string configurationFile = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PAJEK\Config.xml";
                 DataSet dsSettings = new DataSet();
-                bool settingsInXMLExists = false;
+                bool settingsInXMLMissing = false;
                 dsSettings.ReadXml(configurationFile);
                 string DatabasePajekConnectionString = "";
                 if (dsSettings.Tables[0].Rows.Count > 0)
@@ -1210,12 +1210,12 @@ namespace SelneVel
                     }
                     catch (Exception)
                     {
-                        settingsInXMLExists = true;
+                        settingsInXMLMissing = true;
                         XtraMessageBox.Show("Napaka v nastavitvah! Manjka nastavitev DatabasePajekConnectionString");
                     }
 
                 }
-                if (!settingsInXMLExists)
+                if (!settingsInXMLMissing)
                 {
                     //Close in finaly block
                     odbcConnection1 = new OdbcConnection(DatabasePajekConnectionString);
