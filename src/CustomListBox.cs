@@ -77,8 +77,8 @@ namespace SelneVel {
             moving = false;
             mousePosition = new Point(e.X, e.Y); //where the mouse clicked.
             int clickedIndex = IndexFromPoint(mousePosition);
-            // Both -1 and 65535 are treated as "no row under the cursor".
-            if (clickedIndex != -1 && clickedIndex != 65535) {
+            // Both NoMatches (-1) and 65535 are treated as "no row under the cursor".
+            if (clickedIndex != NoMatches && clickedIndex != 65535) {
                 mouseDownElement = (ItemElement) this.Items[clickedIndex];
             }
             else {
@@ -192,7 +192,7 @@ namespace SelneVel {
 
                 // Work is done only when the cursor enters a different row, so plain moves within
                 // one row cause no repaint.
-                if (currIndex != -1 && currIndex != 65535 &&
+                if (currIndex != NoMatches && currIndex != 65535 &&
                     prevIndex != currIndex) {
                     lockRefresh = false;
                     //pomocna promenljiva koja sadrzi K od drag-ovanog item-a
@@ -242,7 +242,7 @@ namespace SelneVel {
                         e.Graphics.FillRectangle(InterFormCommunication.Singleton.StandardListBoxSelectedColor, e.Bounds);
 
                         e.Graphics.DrawString(Items[e.Index].ToString(), e.Font, Brushes.Black,
-                                              (RectangleF) e.Bounds);
+                                              e.Bounds);
                     }
                 }
                 else {
@@ -265,7 +265,7 @@ namespace SelneVel {
                             e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
                             e.Graphics.DrawString(Items[e.Index].ToString(), e.Font, Brushes.Black,
-                                                  (RectangleF) e.Bounds);
+                                                  e.Bounds);
                         }
                     }
                     catch {
@@ -275,13 +275,13 @@ namespace SelneVel {
             else if (e.Index != -1 && mousePosition.Y > 0) {
                 e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
-                e.Graphics.DrawString(Items[e.Index].ToString(), e.Font, Brushes.Black, (RectangleF) e.Bounds);
+                e.Graphics.DrawString(Items[e.Index].ToString(), e.Font, Brushes.Black, e.Bounds);
             }
 
             base.OnDrawItem(e);
 
             // iscrtavanje ostalih itema koji nisu direktno selektovani
-            if (currIndex != -1 || mousePosition.Y < 0 || mousePosition.Y > this.PreferredHeight) {
+            if (currIndex != NoMatches || mousePosition.Y < 0 || mousePosition.Y > this.PreferredHeight) {
                 if (mouseDown && moving) {
                     gradientBrush.Dispose();
                     gradientBrush = new LinearGradientBrush(new Point(this.Width, 0), new Point(0, 0),
