@@ -385,28 +385,28 @@ namespace SelneVel
                 _toolStripMainMenu.Items.Add(newFileMenuItem);
             }
             fileMenuItem = null;
-            foreach (ToolStripMenuItem fileItem in _toolStripMainMenu.Items)
+            foreach (ToolStripMenuItem item in _toolStripMainMenu.Items)
             {
-                if (fileItem.Text == LocHelper.GetString("label_2", "Datoteka"))
+                if (item.Text == LocHelper.GetString("label_2", "Datoteka"))
                 {
                     ToolStripMenuItem printMenuItem = new ToolStripMenuItem();
                     printMenuItem.Text = LocHelper.GetString("label_3", "Natisni");
                     printMenuItem.Click += OnMenuItemPrint_Click;
-                    fileItem.DropDownItems.Add(printMenuItem);
+                    item.DropDownItems.Add(printMenuItem);
                     ToolStripMenuItem printPreviewMenuItem = new ToolStripMenuItem();
                     printPreviewMenuItem.Text = LocHelper.GetString("label_4", "Predogled tiska");
                     printPreviewMenuItem.Click += OnMenuItemPrintPreview_Click;
-                    fileItem.DropDownItems.Add(printPreviewMenuItem);
+                    item.DropDownItems.Add(printPreviewMenuItem);
                     ToolStripMenuItem pageSetupMenuItem = new ToolStripMenuItem();
                     pageSetupMenuItem.Text = LocHelper.GetString("label_5", "Priprava strani");
                     pageSetupMenuItem.Click += OnMenuItemPageSetup_Click;
-                    fileItem.DropDownItems.Add(pageSetupMenuItem);
+                    item.DropDownItems.Add(pageSetupMenuItem);
                     ToolStripSeparator separator = new ToolStripSeparator();
-                    fileItem.DropDownItems.Add(separator);
+                    item.DropDownItems.Add(separator);
                     ToolStripMenuItem exitMenuItem = new ToolStripMenuItem();
                     exitMenuItem.Text = LocHelper.GetString("label_6", "IZHOD");
                     exitMenuItem.Click += OnMenuItemExit_Click;
-                    fileItem.DropDownItems.Add(exitMenuItem);
+                    item.DropDownItems.Add(exitMenuItem);
                 }
             }
         }
